@@ -74,6 +74,9 @@ namespace ThisPCTweaker
                     this._param.Add(new ParamClass(row["dcCLSID"].ToString(), row["dcName"].ToString(), row["dcIconPath"].ToString()));
                 }
             }
+            // The result is set here, once the choice is made, rather than by the button: Mono
+            // raises the closing events as soon as it is set, before this handler would run.
+            this.DialogResult = DialogResult.OK;
         }
 
         private void FormCP_FormClosed(object sender, FormClosedEventArgs e)
@@ -271,7 +274,6 @@ namespace ThisPCTweaker
             // 
             // btnAdd
             // 
-            this.btnAdd.DialogResult = DialogResult.OK;
             this.btnAdd.Dock = DockStyle.Fill;
             this.btnAdd.Location = new Point(78, 3);
             this.btnAdd.Name = "btnAdd";

@@ -1,0 +1,107 @@
+namespace ThisPCTweaker.Tests
+{
+    using System.Collections.Generic;
+    using System.Data;
+        using System.Linq;
+    using System.Windows.Forms;
+    using Xunit;
+
+    public class FormCPTests : IClassFixture<ShellFolderKeys>
+    {
+        private readonly ShellFolderKeys keys;
+
+        public FormCPTests(ShellFolderKeys keys)
+        {
+            this.keys = keys;
+            new Form1().Dispose();
+        }
+
+        private static List<ParamClass> ShowFormCP(params System.Action<FormCP>[] steps)
+        {
+            List<ParamClass> list = new List<ParamClass>();
+            ShellFolderKeys.WhenOpen(steps);
+            using (FormCP dialog = new FormCP(ref list))
+            {
+                dialog.ShowDialog();
+            }
+            return list;
+        }
+
+        private static void Click(Form form, string button)
+        {
+            ShellFolderKeys.Find<Button>(form, button).PerformClick();
+        }
+
+        [Fact]
+        public void AddHandsEveryTickedRowToTheCaller()
+        {
+            List<ParamClass> list = ShowFormCP(dialog =>
+            {
+                ShellFolderKeys.Row(this.keys.Star)["dcCheck"] = true;
+                ShellFolderKeys.Row(this.keys.Quote)["dcCheck"] = true;
+                Click(dialog, "btnAdd");
+            });
+            Assert.Equal(new[] { this.keys.Quote, this.keys.Star }, list.Select(p => p.CLSID).OrderBy(c => c == this.keys.Star));
+            Assert.Equal("/missing/icons.dll,-3", list.Single(p => p.CLSID == this.keys.Star).IconPath);
+        }
+
+        [Fact]
+        public void AddWithNoneTickedHandsTheHighlightedRow()
+        {
+            List<ParamClass> list = ShowFormCP(dialog =>
+            {
+                DataGridView grid = ShellFolderKeys.Find<DataGridView>(dialog, "grid1");
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["dcCLSID"].Equals(this.keys.Bracket));
+                grid.CurrentCell = row.Cells["colName"];
+                Click(dialog, "btnAdd");
+            });
+            Assert.Equal("Bracket[Folder", list.Single().Name);
+        }
+
+        [Fact]
+        public void AddWithNothingChosenKeepsTheDialogOpenOnceThenCancelCloses()
+        {
+            bool openAfterAdd = false;
+            List<ParamClass> list = ShowFormCP(
+                dialog =>
+                {
+                    ShellFolderKeys.Find<DataGridView>(dialog, "grid1").ClearSelection();
+                    Click(dialog, "btnAdd");
+                },
+                dialog =>
+                {
+                    openAfterAdd = true;
+                    Click(dialog, "btnCancel");
+                });
+            Assert.True(openAfterAdd);
+            Assert.Empty(list);
+        }
+
+        [Fact]
+        public void FilterMatchesLiterallyAndIsClearedWithTheTicksOfAnEarlierOpening()
+        {
+            var shown = new Dictionary<string, string[]>();
+            List<ParamClass> list = ShowFormCP(dialog =>
+            {
+                TextBox filter = ShellFolderKeys.Find<TextBox>(dialog, "txtFilter");
+                DataGridView grid = ShellFolderKeys.Find<DataGridView>(dialog, "grid1");
+                foreach (string text in new[] { "*", "'", "[", "  " })
+                {
+                    filter.Text = text;
+                    shown[text] = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["colName"].Value).ToArray();
+                }
+                ShellFolderKeys.Row(this.keys.Star)["dcCheck"] = true;
+                filter.Text = "Star";
+                Click(dialog, "btnCancel");
+            });
+            Assert.Equal(new[] { "Star*Folder" }, shown["*"]);
+            Assert.Equal(new[] { "Quote'Folder" }, shown["'"]);
+            Assert.Equal(new[] { "Bracket[Folder" }, shown["["]);
+            Assert.Equal(Form1.datatable_shellfolders.Rows.Count, shown["  "].Length);
+            Assert.Equal("", Form1.datatable_shellfolders.DefaultView.RowFilter);
+
+            new FormCP(ref list).Dispose();
+            Assert.False((bool)ShellFolderKeys.Row(this.keys.Star)["dcCheck"]);
+        }
+    }
+}
