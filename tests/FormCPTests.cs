@@ -4,6 +4,7 @@ namespace ThisPCTweaker.Tests
     using System.Data;
         using System.Linq;
     using System.Windows.Forms;
+    using Microsoft.Win32;
     using Xunit;
 
     public class FormCPTests : IClassFixture<ShellFolderKeys>
@@ -32,6 +33,12 @@ namespace ThisPCTweaker.Tests
             ShellFolderKeys.Find<Button>(form, button).PerformClick();
         }
 
+        private void Highlight(FormCP dialog, string clsid)
+        {
+            DataGridView grid = ShellFolderKeys.Find<DataGridView>(dialog, "grid1");
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["dcCLSID"].Equals(clsid)).Cells["colName"];
+        }
+
         [Fact]
         public void AddHandsEveryTickedRowToTheCaller()
         {
@@ -50,9 +57,7 @@ namespace ThisPCTweaker.Tests
         {
             List<ParamClass> list = ShowFormCP(dialog =>
             {
-                DataGridView grid = ShellFolderKeys.Find<DataGridView>(dialog, "grid1");
-                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["dcCLSID"].Equals(this.keys.Bracket));
-                grid.CurrentCell = row.Cells["colName"];
+                this.Highlight(dialog, this.keys.Bracket);
                 Click(dialog, "btnAdd");
             });
             Assert.Equal("Bracket[Folder", list.Single().Name);
@@ -102,6 +107,22 @@ namespace ThisPCTweaker.Tests
 
             new FormCP(ref list).Dispose();
             Assert.False((bool)ShellFolderKeys.Row(this.keys.Star)["dcCheck"]);
+        }
+
+        [Fact]
+        public void ShiftJOpensRegistryEditorAtTheHighlightedRow()
+        {
+            ShowFormCP(
+                dialog =>
+                {
+                    this.Highlight(dialog, this.keys.Quote);
+                    System.Diagnostics.Process.Start("xdotool", "search --name \"^Add Shell Location$\" windowfocus --sync key shift+j").WaitForExit();
+                },
+                dialog => Click(dialog, "btnCancel"));
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit"))
+            {
+                Assert.Equal("HKEY_CLASSES_ROOT\\CLSID\\" + this.keys.Quote, key.GetValue("LastKey"));
+            }
         }
     }
 }
