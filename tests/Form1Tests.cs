@@ -35,9 +35,9 @@ namespace ThisPCTweaker.Tests
                 {
                     ShellFolderKeys.Row(clsid)["dcCheck"] = true;
                 }
-                ShellFolderKeys.Find<Button>(dialog, button).PerformClick();
+                ShellFolderKeys.Click(dialog, button);
             });
-            ShellFolderKeys.Find<Button>(main, "btnAddShellLocation").PerformClick();
+            ShellFolderKeys.Click(main, "btnAddShellLocation");
         }
 
         private static string[][] Rows(Form1 main)
@@ -88,7 +88,7 @@ namespace ThisPCTweaker.Tests
                     opened = true;
                     dialog.Close();
                 });
-                ShellFolderKeys.Find<Button>(main, "btnAddFolder").PerformClick();
+                ShellFolderKeys.Click(main, "btnAddFolder");
             }
             Assert.True(opened);
         }

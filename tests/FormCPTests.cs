@@ -2,7 +2,7 @@ namespace ThisPCTweaker.Tests
 {
     using System.Collections.Generic;
     using System.Data;
-        using System.Linq;
+    using System.Linq;
     using System.Windows.Forms;
     using Microsoft.Win32;
     using Xunit;
@@ -28,12 +28,7 @@ namespace ThisPCTweaker.Tests
             return list;
         }
 
-        private static void Click(Form form, string button)
-        {
-            ShellFolderKeys.Find<Button>(form, button).PerformClick();
-        }
-
-        private void Highlight(FormCP dialog, string clsid)
+        private static void Highlight(FormCP dialog, string clsid)
         {
             DataGridView grid = ShellFolderKeys.Find<DataGridView>(dialog, "grid1");
             grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((DataRowView)r.DataBoundItem)["dcCLSID"].Equals(clsid)).Cells["colName"];
@@ -46,7 +41,7 @@ namespace ThisPCTweaker.Tests
             {
                 ShellFolderKeys.Row(this.keys.Star)["dcCheck"] = true;
                 ShellFolderKeys.Row(this.keys.Quote)["dcCheck"] = true;
-                Click(dialog, "btnAdd");
+                ShellFolderKeys.Click(dialog, "btnAdd");
             });
             Assert.Equal(new[] { this.keys.Quote, this.keys.Star }, list.Select(p => p.CLSID).OrderBy(c => c == this.keys.Star));
             Assert.Equal("/missing/icons.dll,-3", list.Single(p => p.CLSID == this.keys.Star).IconPath);
@@ -57,8 +52,8 @@ namespace ThisPCTweaker.Tests
         {
             List<ParamClass> list = ShowFormCP(dialog =>
             {
-                this.Highlight(dialog, this.keys.Bracket);
-                Click(dialog, "btnAdd");
+                Highlight(dialog, this.keys.Bracket);
+                ShellFolderKeys.Click(dialog, "btnAdd");
             });
             Assert.Equal("Bracket[Folder", list.Single().Name);
         }
@@ -71,12 +66,12 @@ namespace ThisPCTweaker.Tests
                 dialog =>
                 {
                     ShellFolderKeys.Find<DataGridView>(dialog, "grid1").ClearSelection();
-                    Click(dialog, "btnAdd");
+                    ShellFolderKeys.Click(dialog, "btnAdd");
                 },
                 dialog =>
                 {
                     openAfterAdd = true;
-                    Click(dialog, "btnCancel");
+                    ShellFolderKeys.Click(dialog, "btnCancel");
                 });
             Assert.True(openAfterAdd);
             Assert.Empty(list);
@@ -97,7 +92,7 @@ namespace ThisPCTweaker.Tests
                 }
                 ShellFolderKeys.Row(this.keys.Star)["dcCheck"] = true;
                 filter.Text = "Star";
-                Click(dialog, "btnCancel");
+                ShellFolderKeys.Click(dialog, "btnCancel");
             });
             Assert.Equal(new[] { "Star*Folder" }, shown["*"]);
             Assert.Equal(new[] { "Quote'Folder" }, shown["'"]);
@@ -115,10 +110,10 @@ namespace ThisPCTweaker.Tests
             ShowFormCP(
                 dialog =>
                 {
-                    this.Highlight(dialog, this.keys.Quote);
+                    Highlight(dialog, this.keys.Quote);
                     System.Diagnostics.Process.Start("xdotool", "search --name \"^Add Shell Location$\" windowfocus --sync key shift+j").WaitForExit();
                 },
-                dialog => Click(dialog, "btnCancel"));
+                dialog => ShellFolderKeys.Click(dialog, "btnCancel"));
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit"))
             {
                 Assert.Equal("HKEY_CLASSES_ROOT\\CLSID\\" + this.keys.Quote, key.GetValue("LastKey"));

@@ -77,5 +77,10 @@ namespace ThisPCTweaker.Tests
         {
             return (T)parent.Controls.Find(name, true)[0];
         }
+
+        public static void Click(Form form, string button)
+        {
+            Find<Button>(form, button).PerformClick();
+        }
     }
 }
