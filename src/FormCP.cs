@@ -97,9 +97,9 @@ namespace ThisPCTweaker
 
         private void FormCP_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // KeyPreview lets the form see Shift+J before the grid does. Regedit opens at the
-            // LastKey value written below.
-            if ((((e.KeyChar == 'J') && ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)) && (this.grid1.SelectedRows.Count == 1)))
+            // KeyPreview lets the form see Shift+J before the grid does; typed into the filter it
+            // stays a letter. Regedit opens at the LastKey value written below.
+            if (((((e.KeyChar == 'J') && ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)) && (this.grid1.SelectedRows.Count == 1)) && !this.txtFilter.Focused))
             {
                 CurrencyManager manager = (CurrencyManager)this.BindingContext[this.grid1.DataSource, this.grid1.DataMember];
                 DataRow row = ((DataRowView)manager.Current).Row;

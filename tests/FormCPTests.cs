@@ -2,6 +2,7 @@ namespace ThisPCTweaker.Tests
 {
     using System.Collections.Generic;
     using System.Data;
+    using System.Diagnostics;
     using System.Linq;
     using System.Windows.Forms;
     using Microsoft.Win32;
@@ -107,13 +108,27 @@ namespace ThisPCTweaker.Tests
         [Fact]
         public void ShiftJOpensRegistryEditorAtTheHighlightedRow()
         {
+            string filter = null;
             ShowFormCP(
                 dialog =>
                 {
                     Highlight(dialog, this.keys.Quote);
-                    System.Diagnostics.Process.Start("xdotool", "search --name \"^Add Shell Location$\" windowfocus --sync key shift+j").WaitForExit();
+                    Process.Start("xdotool", "search --name \"^Add Shell Location$\" windowfocus --sync key shift+j").WaitForExit();
                 },
-                dialog => ShellFolderKeys.Click(dialog, "btnCancel"));
+                dialog =>
+                {
+                    // Typed into the filter, Shift+J is only a letter.
+                    Highlight(dialog, this.keys.Bracket);
+                    ShellFolderKeys.Find<TextBox>(dialog, "txtFilter").Focus();
+                    Process.Start("xdotool", "search --name \"^Add Shell Location$\" windowfocus --sync key shift+j").WaitForExit();
+                },
+                dialog => { },
+                dialog =>
+                {
+                    filter = ShellFolderKeys.Find<TextBox>(dialog, "txtFilter").Text;
+                    ShellFolderKeys.Click(dialog, "btnCancel");
+                });
+            Assert.Equal("J", filter);
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit"))
             {
                 Assert.Equal("HKEY_CLASSES_ROOT\\CLSID\\" + this.keys.Quote, key.GetValue("LastKey"));
