@@ -50,7 +50,10 @@ namespace ThisPCTweaker
         {
             this.CancelClose = false;
             // Ticked rows take priority. With none ticked, the highlighted row is added. With
-            // neither, the OK close is cancelled and the dialog stays open.
+            // neither, the OK close is cancelled and the dialog stays open. A tick still being
+            // edited in the current row is committed first, so that the table sees it.
+            this.grid1.EndEdit();
+            this.BindingContext[this.grid1.DataSource, this.grid1.DataMember].EndCurrentEdit();
             DataRow[] rows = Form1.datatable_shellfolders.Select("dcCheck = true");
             if (rows.Length == 0)
             {

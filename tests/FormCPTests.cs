@@ -3,6 +3,7 @@ namespace ThisPCTweaker.Tests
     using System.Collections.Generic;
     using System.Data;
     using System.Diagnostics;
+    using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
     using Microsoft.Win32;
@@ -41,9 +42,15 @@ namespace ThisPCTweaker.Tests
             List<ParamClass> list = ShowFormCP(dialog =>
             {
                 ShellFolderKeys.Row(this.keys.Star)["dcCheck"] = true;
-                ShellFolderKeys.Row(this.keys.Quote)["dcCheck"] = true;
-                ShellFolderKeys.Click(dialog, "btnAdd");
-            });
+                // Quote is ticked in the grid itself, as the current row, and so is still being edited.
+                Highlight(dialog, this.keys.Quote);
+                DataGridView grid = ShellFolderKeys.Find<DataGridView>(dialog, "grid1");
+                Rectangle cell = grid.GetCellDisplayRectangle(0, grid.CurrentRow.Index, false);
+                Point point = grid.PointToScreen(new Point(cell.X + (cell.Width / 2), cell.Y + (cell.Height / 2)));
+                Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 1").WaitForExit();
+            },
+            dialog => { },
+            dialog => ShellFolderKeys.Click(dialog, "btnAdd"));
             Assert.Equal(new[] { this.keys.Quote, this.keys.Star }, list.Select(p => p.CLSID).OrderBy(c => c == this.keys.Star));
             Assert.Equal("/missing/icons.dll,-3", list.Single(p => p.CLSID == this.keys.Star).IconPath);
         }
