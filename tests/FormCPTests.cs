@@ -49,7 +49,7 @@ namespace ThisPCTweaker.Tests
                 Point point = grid.PointToScreen(new Point(cell.X + (cell.Width / 2), cell.Y + (cell.Height / 2)));
                 Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 1").WaitForExit();
             },
-            dialog => { },
+            dialog => { }, // one tick more, for the click to arrive
             dialog => ShellFolderKeys.Click(dialog, "btnAdd"));
             Assert.Equal(new[] { this.keys.Quote, this.keys.Star }, list.Select(p => p.CLSID).OrderBy(c => c == this.keys.Star));
             Assert.Equal("/missing/icons.dll,-3", list.Single(p => p.CLSID == this.keys.Star).IconPath);
@@ -129,7 +129,7 @@ namespace ThisPCTweaker.Tests
                     ShellFolderKeys.Find<TextBox>(dialog, "txtFilter").Focus();
                     Process.Start("xdotool", "search --name \"^Add Shell Location$\" windowfocus --sync key shift+j").WaitForExit();
                 },
-                dialog => { },
+                dialog => { }, // one tick more, for the key to arrive
                 dialog =>
                 {
                     filter = ShellFolderKeys.Find<TextBox>(dialog, "txtFilter").Text;
