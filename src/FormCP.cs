@@ -46,7 +46,7 @@ namespace ThisPCTweaker
             this._param = param;
         }
 
-        private void btnOK_Click(object sender, EventArgs e)
+        private void btnAdd_Click(object sender, EventArgs e)
         {
             this.CancelClose = false;
             // Ticked rows take priority. With none ticked, the highlighted row is added. With
@@ -286,7 +286,7 @@ namespace ThisPCTweaker
             this.btnAdd.Translated = false;
             this.btnAdd.TranslatorID = "btnAdd";
             this.btnAdd.UseVisualStyleBackColor = true;
-            this.btnAdd.Click += new EventHandler(this.btnOK_Click);
+            this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
             // 
             // btnCancel
             // 
