@@ -107,10 +107,10 @@ namespace ThisPCTweaker
                 CurrencyManager manager = (CurrencyManager)this.BindingContext[this.grid1.DataSource, this.grid1.DataMember];
                 DataRow row = ((DataRowView)manager.Current).Row;
                 //assign currentuser hive to subkey
-                RegistryKey obj = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit");
+                RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit");
                 //set value last key
-                obj.SetValue("LastKey", "HKEY_CLASSES_ROOT\\CLSID\\" + row["dcCLSID"].ToString());
-                obj.Close();
+                key.SetValue("LastKey", "HKEY_CLASSES_ROOT\\CLSID\\" + row["dcCLSID"].ToString());
+                key.Close();
                 //start regedit program, with param
                 System.Diagnostics.Process.Start("regedit.exe", "-m");
             }
@@ -157,19 +157,19 @@ namespace ThisPCTweaker
         {
             // Whitespace-only input clears the filter instead of matching every name containing
             // spaces.
-            string str = this.txtFilter.Text.Trim();
-            if (str.Length > 0)
+            string filter = this.txtFilter.Text.Trim();
+            if (filter.Length > 0)
             {
                 DataView defaultView = Form1.datatable_shellfolders.DefaultView;
                 //filter string, dcName which has string in whole list
-                defaultView.RowFilter = "dcName LIKE '*" + EscapeLikeValue(str) + "*'";
+                defaultView.RowFilter = "dcName LIKE '*" + EscapeLikeValue(filter) + "*'";
                 this.grid1.DataSource = defaultView;
             }
             else
             {
-                DataView viewx2 = Form1.datatable_shellfolders.DefaultView;
-                viewx2.RowFilter = null;
-                this.grid1.DataSource = viewx2;
+                DataView defaultView = Form1.datatable_shellfolders.DefaultView;
+                defaultView.RowFilter = null;
+                this.grid1.DataSource = defaultView;
             }
         }
 
