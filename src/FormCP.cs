@@ -86,8 +86,7 @@ namespace ThisPCTweaker
         {
             // The filter lives on the table's shared DefaultView, so it is cleared here or other
             // bindings would keep seeing only the filtered rows.
-            DataView view = Form1.datatable_shellfolders.DefaultView;
-            view.RowFilter = null;
+            Form1.datatable_shellfolders.DefaultView.RowFilter = null;
         }
 
         private void FormCP_FormClosing(object sender, FormClosingEventArgs e)
@@ -102,12 +101,12 @@ namespace ThisPCTweaker
         {
             // KeyPreview lets the form see Shift+J before the grid does; typed into the filter it
             // stays a letter. Regedit opens at the LastKey value written below.
-            if (((((e.KeyChar == 'J') && ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)) && (this.grid1.SelectedRows.Count == 1)) && !this.txtFilter.Focused))
+            if (e.KeyChar == 'J' && (Control.ModifierKeys & Keys.Shift) == Keys.Shift && this.grid1.SelectedRows.Count == 1 && !this.txtFilter.Focused)
             {
                 CurrencyManager manager = (CurrencyManager)this.BindingContext[this.grid1.DataSource, this.grid1.DataMember];
                 DataRow row = ((DataRowView)manager.Current).Row;
                 //assign currentuser hive to subkey
-                RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit");
+                RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Applets\\Regedit");
                 //set value last key
                 key.SetValue("LastKey", "HKEY_CLASSES_ROOT\\CLSID\\" + row["dcCLSID"].ToString());
                 key.Close();
@@ -134,7 +133,7 @@ namespace ThisPCTweaker
             try
             {
                 //treat space press as checkbox click
-                if ((Convert.ToInt32(e.KeyChar) == 32))
+                if (e.KeyChar == ' ')
                 {
                     // Any failure, such as having no current row, leaves the value unchanged.
                     this.grid1.CurrentRow.Cells["colCheck"].Value = !((bool)this.grid1.CurrentRow.Cells["colCheck"].Value);
