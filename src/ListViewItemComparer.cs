@@ -26,9 +26,7 @@ namespace ThisPCTweaker
 
         public int Compare(object x, object y)
         {
-            int returnVal = -1;
-            returnVal =
-           String.Compare(((ListViewItem)x).SubItems[col].Text,
+            int returnVal = String.Compare(((ListViewItem)x).SubItems[col].Text,
                      ((ListViewItem)y).SubItems[col].Text);
             if (order == SortOrder.Descending)
             {
